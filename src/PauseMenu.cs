@@ -74,11 +74,11 @@ namespace Hellmets.UI.Screens
             // Open and Close act only on a real state change, so OpenStateChanged never fires
             // twice in a row with the same value.
             if (IsOpen) return;
-            IsOpen = true;
             _overlay.style.display = DisplayStyle.Flex;
             // Every opening starts on the main panel, even if the menu was closed while settings
-            // were showing.
+            // were showing. IsOpen is still false here, so focus lands on Continue.
             ShowSettings(false);
+            IsOpen = true;
             OpenStateChanged?.Invoke(true);
         }
 

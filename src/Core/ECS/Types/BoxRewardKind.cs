@@ -1,0 +1,10 @@
+namespace Hellmets.Core.ECS.Types
+{
+    public enum BoxRewardKind
+    {
+        Item,
+        ItemMix,
+        Hellmet,
+        Vehicle
+    }
+}

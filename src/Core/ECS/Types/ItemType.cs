@@ -1,0 +1,6 @@
+namespace Hellmets.Core.ECS.Types
+{
+    public enum ItemType
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Hellmets.Services.Interfaces
+{
+    public enum ConfirmationSeverity
+    {
+        Warning
+    }
+}
