@@ -17,7 +17,7 @@ MapCatalog.TryBuild("Desert", out MapData map);
 GameObject screen = new GameObject("MatchScreen");
 screen.AddComponent<UIDocument>().visualTreeAsset = Resources.Load<VisualTreeAsset>("UI/MatchScreen");
 MatchScreen matchScreen = screen.AddComponent<MatchScreen>();
-matchScreen.center = new Vector3(12, 0, 8);
+matchScreen.center = At(12, 8);
 matchScreen.world = new World
 {
     _width = map.HeightMap.GetLength(0),
@@ -25,10 +25,16 @@ matchScreen.world = new World
     _heightMap = map.HeightMap,
     _bases = new[] { new BaseState { _id = 1, _baseHousePosition = new GridPosition { _x = 3, _y = 3 } }, new BaseState { _id = 2, _isOut = true } },
     _baseCount = 2,
-    _boxes = new[] { new BoxState { _position = new Vector3(12, 0, 8) } },
+    _boxes = new[] { new BoxState { _position = At(12, 8) } },
     _boxCount = 1,
-    _hellmets = new[] { new HellmetState { _baseId = 1, _health = 100, _position = new Vector3(6, 0, 5) } },
-    _hellmetCount = 1
+    _items = new[] { new ItemState { _position = At(9, 11) } },
+    _itemCount = 1,
+    _projectiles = new[] { new ProjectileState { _position = At(14, 9) } },
+    _projectileCount = 1,
+    _vehicles = new[] { new VehicleState { _position = At(16, 6) } },
+    _vehicleCount = 1,
+    _hellmets = new[] { new HellmetState { _baseId = 1, _health = 100, _position = At(6, 5) }, new HellmetState { _baseId = 2, _position = At(18, 11) } },
+    _hellmetCount = 2
 };
 
 // The engine's layout pass: the minimap's view, and one row for each control of the pause menu.
@@ -60,3 +66,5 @@ while (!quit && (key = Console.ReadLine()) != null)
         + " | focus: " + (root.focusController.focusedElement?.name ?? "none") + " | timeScale: " + Time.timeScale
         + " | markers: " + root.Q<VisualElement>("minimapContent").Children().Count(e => e.ClassListContains("minimap-marker") && e.style.display == DisplayStyle.Flex));
 }
+
+static Vector3 At(float x, float z) => new Vector3(x, 0, z);

@@ -20,7 +20,6 @@ namespace Hellmets.Services
             // One "key=value" a line; only the first '=' splits.
             Dictionary<string, string> table = new Dictionary<string, string>();
             TextAsset asset = Resources.Load<TextAsset>("Localization/en");
-            if (!asset) return table;
             foreach (string line in asset.text.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
             {
                 int split = line.IndexOf('=');
