@@ -29,8 +29,9 @@ namespace UnityEngine.UIElements
         public VisualElementScheduler schedule { get; } = new VisualElementScheduler();
 
         // A layout of (10, 5) inside a parent at (100, 50) is at (110, 55).
-        public Rect worldBound => parent == null ? layout
-            : new Rect(layout.x + parent.worldBound.x, layout.y + parent.worldBound.y, layout.width, layout.height);
+        public Rect worldBound => parent == null ? layout : Offset(parent.worldBound);
+
+        private Rect Offset(Rect origin) => new Rect(layout.x + origin.x, layout.y + origin.y, layout.width, layout.height);
 
         private bool IsDisplayed => style.display != DisplayStyle.None && (parent == null || parent.IsDisplayed);
 
