@@ -77,7 +77,7 @@ namespace Hellmets.UI.Screens
             int width = heightMap.GetLength(0);
             int depth = heightMap.GetLength(1);
 
-            byte min = 255, max = 0;
+            byte min = byte.MaxValue, max = byte.MinValue;
             for (int x = 0; x < width; x++)
             {
                 for (int z = 0; z < depth; z++)
