@@ -104,10 +104,9 @@ namespace Hellmets.UI.Screens
                     // t runs from 0 to 1 across the map's own height span. With min 20 and max
                     // 120, a height of 70 gives 0.5.
                     float t = (heightMap[x, z] - min) / (float)range;
-                    Color c = Color.Lerp(new Color(0.17f, 0.20f, 0.16f), new Color(0.8f, 0.22f, 0.22f), t);
                     // Row-major with z as the row. Texture row 0 is the bottom, so larger Z is
                     // drawn higher, which matches ToContentY.
-                    pixels[z * width + x] = c;
+                    pixels[z * width + x] = Color.Lerp(new Color(0.17f, 0.20f, 0.16f), new Color(0.8f, 0.22f, 0.22f), t);
                 }
             }
             texture.SetPixels32(pixels);
